@@ -14,8 +14,17 @@ namespace IDCardX.IDExpertSDK {
     [WebServiceBindingAttribute(Name="IDProductionServiceSoap", Namespace="http://tempuri.org/")]
     public class IDProductionService : SoapHttpClientProtocol {
         
+        private static string url;
+        
+        static IDProductionService() {
+            // Read before the first base constructor runs: under Mono it swaps in the web
+            // configuration system, which doesn't see the settings of an AppDomain that has no
+            // entry assembly, such as a test runner's.
+            url = ConfigurationManager.AppSettings["IDCardX.IDExpertSDK.IDProductionService"];
+        }
+        
         public IDProductionService() {
-            this.Url = ConfigurationManager.AppSettings["IDCardX.IDExpertSDK.IDProductionService"];
+            this.Url = url;
         }
         
         [SoapDocumentMethodAttribute("http://tempuri.org/Cards", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Wrapped)]
