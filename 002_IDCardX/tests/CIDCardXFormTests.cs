@@ -28,8 +28,9 @@ namespace IDCardX.Tests
 		{
 			Console.SetOut(TextWriter.Synchronized(m_serviceLog));
 			using (Bitmap photo = new Bitmap(60, 80))
+			using (Graphics g = Graphics.FromImage(photo))
 			{
-				Graphics.FromImage(photo).Clear(Color.Brown);
+				g.Clear(Color.Brown);
 				photo.Save(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "photo.png"), ImageFormat.Png);
 			}
 			new CIDProductionServiceStub().Start(ConfigurationManager.AppSettings["IDCardX.IDExpertSDK.IDProductionService"]);
