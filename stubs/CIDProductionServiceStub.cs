@@ -161,6 +161,12 @@ namespace IDCardX.Stubs
 			XmlElement cardType = root.Name == "card_job" ? root["card_type"] : root;
 			XmlElement applications = cardType["applications"];
 			strData = "";
+			// Moving, ejecting and reading need a card in the printer
+			if (applications.GetAttribute("mode") != "" && m_cardInPrinter == null)
+			{
+				strText = "no card in the printer";
+				return -1;
+			}
 			if (applications.GetAttribute("mode") == "printer_control")
 			{
 				if (applications.GetAttribute("eject") == "true")
@@ -174,11 +180,6 @@ namespace IDCardX.Stubs
 			}
 			if (applications.GetAttribute("mode") == "read")
 			{
-				if (m_cardInPrinter == null)
-				{
-					strText = "no card in the printer";
-					return -1;
-				}
 				strText = "card read";
 				strData = "<card>" + MarkRead(m_cardInPrinter).OuterXml + "</card>";
 				return 0;

@@ -36,8 +36,11 @@ namespace IDCardX
 		private void ShowImage(string strBase64Data, PictureBox pb) 
 		{
 			// An empty string clears the picture box and returns before any base64 decoding.
+			// The picture box's previous image is disposed once it is replaced.
+			Image oldImage = pb.Image;
 			if(strBase64Data != null && strBase64Data.Equals("")) { 
 			  pb.Image = null;
+			  if(null != oldImage) oldImage.Dispose();
 			  return;
 			}
 			MemoryStream ms=null;
@@ -59,7 +62,10 @@ namespace IDCardX
 			// The resampled copy is centered, so the band left over on the looser axis stays
 			// empty.
 			Bitmap bmp2 = new Bitmap (bmp, sz.Width, sz.Height);
+			bmp.Dispose();
+			ms.Dispose();
 			pb.Image = bmp2;
+			if(null != oldImage) oldImage.Dispose();
 			pb.SizeMode = PictureBoxSizeMode.CenterImage;
 		}
 		////////////////////////////////////////////////
@@ -486,7 +492,7 @@ namespace IDCardX
 			else 
 				multires = psrv.CardPreview(xmlDocument.OuterXml, out ret, out output);
 			// Only a zero result is processed; any other code leaves the grid and previews
-			// unchanged.
+			// unchanged and is shown in a message box.
 			if(multires == 0) // succeeded 
 			{
 				if(bCardJob) 
@@ -535,6 +541,8 @@ namespace IDCardX
 					ShowImage(back_data, m_pbBack);
 				}
 			}
+			else
+				DisplayError(multires, ret);
        }
         catch ( Exception ex )
         {
@@ -849,6 +857,8 @@ namespace IDCardX
 					} // if(null != xmlNode)
 
 				}
+				else
+					DisplayError(multires, retVal);
 			}
 			catch(Exception ex) 
 			{

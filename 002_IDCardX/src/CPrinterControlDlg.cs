@@ -117,8 +117,17 @@ namespace IDCardX
 			string strOutputXml;
 			string strRetString;
 			// This call waits for the service to answer before the handler returns and the buttons
-			// come back.
-			IDProductionProxy.CardJob(strInputXml, out strOutputXml, out strRetString);	
+			// come back; a failure, or an error that it reports, is shown in a message box.
+			try
+			{
+				int res = IDProductionProxy.CardJob(strInputXml, out strRetString, out strOutputXml);	
+				if(res != 0)
+					MessageBox.Show("Error processing the request (returned error code: " + res + " error text: " + strRetString + ")");
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+			}
 		}
 
 		private void OnPosContactChip(object sender, System.EventArgs e)

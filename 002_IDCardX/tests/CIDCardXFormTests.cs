@@ -203,6 +203,25 @@ namespace IDCardX.Tests
 			Get<Button>("m_btnReadCard").PerformClick();
 			Assert.Contains("CardJob: -1 no card in the printer", ServiceLog());
 			Assert.Equal("Bob", ValueCell(1).Value);
+			string strNoCard = "Error processing the request (returned error code: -1 error text: no card in the printer)";
+			Assert.Equal(new[] { strNoCard }, m_messageBoxes);
+
+			// With no card a move fails and says so; with no service its buttons still come back.
+			using (CPrinterControlDlg dlg = new CPrinterControlDlg())
+			{
+				dlg.Show();
+				Button move = (Button)dlg.Controls["btnPosContactChip"];
+				move.PerformClick();
+				FieldInfo url = typeof(IDExpertSDK.IDProductionService).GetField("url", BindingFlags.NonPublic | BindingFlags.Static);
+				object saved = url.GetValue(null);
+				url.SetValue(null, "http://127.0.0.1:1/IDProductionService.asmx");
+				try { move.PerformClick(); }
+				finally { url.SetValue(null, saved); }
+				Assert.True(move.Enabled);
+			}
+			Assert.Equal(3, m_messageBoxes.Count);
+			Assert.Equal(strNoCard, m_messageBoxes[1]);
+			m_messageBoxes.Clear();
 		}
 
 		[Fact]
