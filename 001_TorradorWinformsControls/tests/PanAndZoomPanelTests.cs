@@ -163,6 +163,10 @@ namespace Torrador.Winforms.Controls.Tests
             Rectangle? otherRaised = null;
             other.OnViewPortChanged += (sender, e) => otherRaised = e.ViewPort;
             _panel.OnViewPortChanged += (sender, e) => other.ChangeView(e.ViewPort);
+            // A linked panel that has no image yet takes no view.
+            var empty = new PanAndZoomPanel { Size = new Size(300, 300) };
+            _form.Controls.Add(empty);
+            _panel.OnViewPortChanged += (sender, e) => empty.ChangeView(e.ViewPort);
 
             Click(MouseButtons.Left, 75, 37);
             Assert.Null(otherRaised);

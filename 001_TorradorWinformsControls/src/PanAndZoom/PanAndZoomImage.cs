@@ -34,6 +34,11 @@ namespace Torrador.Winforms.Controls.PanAndZoom
         /// point, not since the press.
         /// </summary>
         private Point _lastStartLocation;
+        /// <summary>
+        /// The magnifier cursor built on the last release, disposed when replaced or with this
+        /// control.
+        /// </summary>
+        private Cursor _magGlassCursor;
 
         #endregion
 
@@ -68,6 +73,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 {
                     _image.Dispose();
                     _image = null;
+                    Invalidate();
                 }
 
                 // If the image is not null, resize and redraw
@@ -228,10 +234,14 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 {
                     // A drag switches to the hand cursor at once instead of waiting for the timer.
                     _cursorTimer.Change(0, -1);
-                    _viewPort.Pan(PercentagePoint(_lastStartLocation, e.Location, ClientSize));
+                    var travel = _viewPort.Pan(PercentagePoint(_lastStartLocation, e.Location, ClientSize));
                     // Moving the reference point each time stops pan amounts from building up
-                    // across move events.
-                    _lastStartLocation = e.Location;
+                    // across move events; an axis whose travel truncated to no image pixel keeps
+                    // its point, so slow moves add up until they pan.
+                    if (travel.X != 0)
+                        _lastStartLocation.X = e.X;
+                    if (travel.Y != 0)
+                        _lastStartLocation.Y = e.Y;
                     Invalidate();
                 }
             }
@@ -251,6 +261,10 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 // The cursor is built from the stream before it is closed.
                 ms.Close();
                 Cursor = cursor;
+                // The one built on the previous release is no longer shown.
+                if (_magGlassCursor != null)
+                    _magGlassCursor.Dispose();
+                _magGlassCursor = cursor;
 
                 // A release at the exact press point counts as a click: left zooms in, right zooms
                 // out. Any movement counts as a drag.
@@ -319,8 +333,8 @@ namespace Torrador.Winforms.Controls.PanAndZoom
         {
             // Sets the view only when it differs, so controls kept in step don't redraw again on a
             // view they already show. No change notice is raised, which stops linked controls from
-            // calling each other back and forth.
-            if (viewPort != _viewPort.Extents)
+            // calling each other back and forth. With no image yet there is no view to set.
+            if (_viewPort != null && viewPort != _viewPort.Extents)
             {
                 _viewPort.Extents = viewPort;
                 Invalidate();
@@ -345,6 +359,9 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 _cursorTimer.Dispose();
                 _cursorTimer = null;
             }
+
+            if (disposing && _magGlassCursor != null)
+                _magGlassCursor.Dispose();
 
             if (disposing && components != null)
                 components.Dispose();
@@ -429,7 +446,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 set { _viewPort = value; }
             }
 
-            internal void Pan(PointF percentagePoint)
+            internal Point Pan(PointF percentagePoint)
             {
                 // Percentages are applied to the current view size, so one screen pixel moves
                 // fewer image pixels the further the view is zoomed in.
@@ -439,6 +456,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 _viewPort.Y += adjusted.Y;
 
                 AdjustToExtents();
+                return adjusted;
             }
 
             internal void Zoom(int direction, PointF percentagePoint)

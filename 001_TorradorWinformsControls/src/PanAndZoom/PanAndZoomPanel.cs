@@ -25,6 +25,9 @@ namespace Torrador.Winforms.Controls.PanAndZoom
             if (disposing && components != null)
                 components.Dispose();
 
+            if (disposing)
+                _magGlassCursor.Dispose();
+
             base.Dispose(disposing);
             GC.SuppressFinalize(this);
         }
@@ -56,6 +59,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
 
         private PanAndZoomImage _panAndZoomImage;
         private EventHandler<ViewPortEventArgs> _viewPortChanged;
+        private Cursor _magGlassCursor;
 
         #endregion
 
@@ -74,6 +78,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
             var cursor = new Cursor(ms);
             ms.Close();
             Cursor = cursor;
+            _magGlassCursor = cursor;
 
             _panAndZoomImage.OnViewPortChanged += ViewChangedHandler;
         }
