@@ -72,7 +72,7 @@ namespace IDCardX
 		// Shows a MessageBox with a formatted error message
 		// @param res: [in] Error number   
 		// @param resText: [in] Error description 
-		private void DisplayError(int res, string resText)
+		internal static void DisplayError(int res, string resText)
 		{
 			string strError;
 			strError = "Error processing the request (returned error code: " + res + 

@@ -122,7 +122,7 @@ namespace IDCardX
 			{
 				int res = IDProductionProxy.CardJob(strInputXml, out strRetString, out strOutputXml);	
 				if(res != 0)
-					MessageBox.Show("Error processing the request (returned error code: " + res + " error text: " + strRetString + ")");
+					CIDCardXForm.DisplayError(res, strRetString);
 			}
 			catch(Exception ex)
 			{
