@@ -150,11 +150,11 @@ namespace IDCardX
 		private System.Windows.Forms.CheckBox m_cbOptPrintBack;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Button btnPrinterControl;
-		private System.Windows.Forms.Button m_btnCardProcuction;
+		private System.Windows.Forms.Button m_btnCardProduction;
 		private System.Windows.Forms.Button m_btnReadCard;
 		private System.Windows.Forms.DataGridViewTextBoxColumn clName;
 		private System.Windows.Forms.DataGridViewTextBoxColumn clValue;
-		private System.Windows.Forms.Button CpatureSignature;
+		private System.Windows.Forms.Button CaptureSignature;
 		private System.Windows.Forms.Button CaptureImage;
 		private System.Windows.Forms.PictureBox m_pbPhoto;
 		private System.Windows.Forms.GroupBox groupBox1;
@@ -604,7 +604,7 @@ namespace IDCardX
         }
 		////////////////////////////////////////////////
 		// Event handler invoked when the user clicks on the m_btnCardProduction button    
-        private void OnCardProcuction_Click(object sender, System.EventArgs e)
+        private void OnCardProduction_Click(object sender, System.EventArgs e)
         {
             CreateCardPreviewOrCardJob(true);
         }    
@@ -696,7 +696,7 @@ namespace IDCardX
 		}
 		////////////////////////////////////////////////
 		// Event handler invoked when the user clicks on the "Capture Signature" button or doubleclicks on the signature preview  
-		private void OnCpatureSignature(object sender, System.EventArgs e)
+		private void OnCaptureSignature(object sender, System.EventArgs e)
 		{
 			// The card preview is rebuilt only when the capture returned 0.
 			if(0 == ImagePreviewOrImageCapture(
@@ -946,7 +946,7 @@ namespace IDCardX
             this.m_pbFront = new System.Windows.Forms.PictureBox();
             this.m_btnReadCard = new System.Windows.Forms.Button();
             this.btnPrinterControl = new System.Windows.Forms.Button();
-            this.m_btnCardProcuction = new System.Windows.Forms.Button();
+            this.m_btnCardProduction = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.m_cbOptUhfChip = new System.Windows.Forms.CheckBox();
             this.m_cbOptProxifChip = new System.Windows.Forms.CheckBox();
@@ -962,7 +962,7 @@ namespace IDCardX
             this.m_dataGrid = new System.Windows.Forms.DataGridView();
             this.clName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.clValue = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.CpatureSignature = new System.Windows.Forms.Button();
+            this.CaptureSignature = new System.Windows.Forms.Button();
             this.CaptureImage = new System.Windows.Forms.Button();
             this.m_pbPhoto = new System.Windows.Forms.PictureBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
@@ -984,7 +984,7 @@ namespace IDCardX
             this.groupBox2.Controls.Add(this.m_pbFront);
             this.groupBox2.Controls.Add(this.m_btnReadCard);
             this.groupBox2.Controls.Add(this.btnPrinterControl);
-            this.groupBox2.Controls.Add(this.m_btnCardProcuction);
+            this.groupBox2.Controls.Add(this.m_btnCardProduction);
             this.groupBox2.Controls.Add(this.label1);
             this.groupBox2.Controls.Add(this.m_cbOptUhfChip);
             this.groupBox2.Controls.Add(this.m_cbOptProxifChip);
@@ -1050,15 +1050,15 @@ namespace IDCardX
             this.btnPrinterControl.UseVisualStyleBackColor = true;
             this.btnPrinterControl.Click += new System.EventHandler(this.btnPrinterControl_Click);
             // 
-            // m_btnCardProcuction
+            // m_btnCardProduction
             // 
-            this.m_btnCardProcuction.Location = new System.Drawing.Point(324, 276);
-            this.m_btnCardProcuction.Name = "m_btnCardProcuction";
-            this.m_btnCardProcuction.Size = new System.Drawing.Size(111, 28);
-            this.m_btnCardProcuction.TabIndex = 14;
-            this.m_btnCardProcuction.Text = "&Produce Card ";
-            this.m_btnCardProcuction.UseVisualStyleBackColor = true;
-            this.m_btnCardProcuction.Click += new System.EventHandler(this.OnCardProcuction_Click);
+            this.m_btnCardProduction.Location = new System.Drawing.Point(324, 276);
+            this.m_btnCardProduction.Name = "m_btnCardProduction";
+            this.m_btnCardProduction.Size = new System.Drawing.Size(111, 28);
+            this.m_btnCardProduction.TabIndex = 14;
+            this.m_btnCardProduction.Text = "&Produce Card ";
+            this.m_btnCardProduction.UseVisualStyleBackColor = true;
+            this.m_btnCardProduction.Click += new System.EventHandler(this.OnCardProduction_Click);
             // 
             // label1
             // 
@@ -1218,15 +1218,15 @@ namespace IDCardX
             this.clValue.Name = "clValue";
             this.clValue.Width = 220;
             // 
-            // CpatureSignature
+            // CaptureSignature
             // 
-            this.CpatureSignature.Location = new System.Drawing.Point(211, 203);
-            this.CpatureSignature.Name = "CpatureSignature";
-            this.CpatureSignature.Size = new System.Drawing.Size(117, 26);
-            this.CpatureSignature.TabIndex = 2;
-            this.CpatureSignature.Text = "Capture& Signature";
-            this.CpatureSignature.UseVisualStyleBackColor = true;
-            this.CpatureSignature.Click += new System.EventHandler(this.OnCpatureSignature);
+            this.CaptureSignature.Location = new System.Drawing.Point(211, 203);
+            this.CaptureSignature.Name = "CaptureSignature";
+            this.CaptureSignature.Size = new System.Drawing.Size(117, 26);
+            this.CaptureSignature.TabIndex = 2;
+            this.CaptureSignature.Text = "Capture& Signature";
+            this.CaptureSignature.UseVisualStyleBackColor = true;
+            this.CaptureSignature.Click += new System.EventHandler(this.OnCaptureSignature);
             // 
             // CaptureImage
             // 
@@ -1252,7 +1252,7 @@ namespace IDCardX
             this.groupBox1.Controls.Add(this.m_pbSignature);
             this.groupBox1.Controls.Add(this.m_pbPhoto);
             this.groupBox1.Controls.Add(this.CaptureImage);
-            this.groupBox1.Controls.Add(this.CpatureSignature);
+            this.groupBox1.Controls.Add(this.CaptureSignature);
             this.groupBox1.Location = new System.Drawing.Point(12, 12);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(393, 247);
@@ -1267,7 +1267,7 @@ namespace IDCardX
             this.m_pbSignature.Size = new System.Drawing.Size(197, 71);
             this.m_pbSignature.TabIndex = 10;
             this.m_pbSignature.TabStop = false;
-            this.m_pbSignature.DoubleClick += new System.EventHandler(this.OnCpatureSignature);
+            this.m_pbSignature.DoubleClick += new System.EventHandler(this.OnCaptureSignature);
             // 
             // CIDCardXForm
             // 

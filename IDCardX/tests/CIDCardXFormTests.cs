@@ -94,7 +94,7 @@ namespace IDCardX.Tests
 		private void Produce(string strName)
 		{
 			ValueCell(1).Value = strName;
-			Get<Button>("m_btnCardProcuction").PerformClick();
+			Get<Button>("m_btnCardProduction").PerformClick();
 		}
 
 		[Fact]
@@ -154,7 +154,7 @@ namespace IDCardX.Tests
 		{
 			ServiceLog();
 
-			Get<Button>("CpatureSignature").PerformClick();
+			Get<Button>("CaptureSignature").PerformClick();
 
 			Assert.Equal("ImageCapture: -2 signature device not installed" + Environment.NewLine, ServiceLog());
 			Assert.Equal("", Get<string>("m_strBase64DataSignature"));
@@ -166,12 +166,12 @@ namespace IDCardX.Tests
 			ValueCell(1).Value = null;
 			Get<CheckBox>("m_cbOptPrintFront").Checked = true;
 			ServiceLog();
-			Get<Button>("m_btnCardProcuction").PerformClick();
+			Get<Button>("m_btnCardProduction").PerformClick();
 			Assert.Contains("CardJob: 0 card produced: front" + Environment.NewLine, ServiceLog());
 			Assert.Null(ValueCell(1).Value);
 
 			Get<CheckBox>("m_cbOptProduceAll").Checked = true;
-			Get<Button>("m_btnCardProcuction").PerformClick();
+			Get<Button>("m_btnCardProduction").PerformClick();
 			Assert.Contains("CardJob: 0 card produced: front back magstripe chip mifare", ServiceLog());
 			Assert.Equal("", ValueCell(1).Value);
 		}
