@@ -291,7 +291,7 @@ namespace IDCardX
 
             // calculate new column width
             newWidth = (dataGrid.Columns[i].Width * resizeRatio + 50) / 100;
-			dataGrid.Columns[i].Width = Math.Max(newWidth, dataGrid.Columns[i].MinimumWidth); ;
+			dataGrid.Columns[i].Width = Math.Max(newWidth, dataGrid.Columns[i].MinimumWidth);
 
             sumWidth += dataGrid.Columns[i].Width;
             lastColumn = dataGrid.Columns[i];
@@ -346,8 +346,6 @@ namespace IDCardX
             //  </card_type>
             // </card_job>
             // 
-            string strCardType = cbCardTypes.Items[cbCardTypes.SelectedIndex].ToString();
-
             // For a job the card type sits under a card_job root. For a preview the card type node
             // is itself the document root.
             XmlElement xmlElemCardJob = null; 
@@ -424,7 +422,7 @@ namespace IDCardX
 				xmlNodePreview.Attributes.Append(xmlDocument.CreateAttribute("max_height")).Value = m_pbFront.Size.Height.ToString();
             }
 
-            XmlNode xmlNodeFields = xmlDocument.ImportNode((XmlNode)m_xmlDocFields.DocumentElement, true);
+            XmlNode xmlNodeFields = xmlDocument.ImportNode(m_xmlDocFields.DocumentElement, true);
 
             // Append fields node to the card type document
             xmlNodeCardType.AppendChild(xmlNodeFields);
@@ -440,7 +438,6 @@ namespace IDCardX
                     //
                     // Get value from the grid
                     //
-                    string strText = field.Attributes.GetNamedItem("text").Value;
                     for(int j=0; j<m_dataGrid.RowCount; j++)
                     {
                         // Rows are matched on the field name held in column 0, not on the
@@ -449,13 +446,10 @@ namespace IDCardX
                         if(strTmp.Equals(strName)) 
                         {
 
-                            string strGridValue = "";
                             object val = m_dataGrid.Rows[j].Cells[1].Value;
                             if (null != val)
                             {
-                                strGridValue = val.ToString();
-                                XmlNode xmlNode1 = xmlDocument.CreateTextNode(strGridValue);
-                                field.AppendChild(xmlNode1);
+                                field.AppendChild(xmlDocument.CreateTextNode(val.ToString()));
                                 break;
                             }
                         }
@@ -466,13 +460,11 @@ namespace IDCardX
 				// this is "", so the element is sent empty.
 				if(field.Name == "photo")
 				{
-                    XmlNode nodePhoto = xmlDocument.CreateTextNode(m_strBase64DataPhoto);
-                    field.AppendChild(nodePhoto);
+                    field.AppendChild(xmlDocument.CreateTextNode(m_strBase64DataPhoto));
 				}
 				if(field.Name == "signature")
 				{
-                    XmlNode nodeSignature = xmlDocument.CreateTextNode(m_strBase64DataSignature);
-                    field.AppendChild(nodeSignature);
+                    field.AppendChild(xmlDocument.CreateTextNode(m_strBase64DataSignature));
 				}
             }
 			//
