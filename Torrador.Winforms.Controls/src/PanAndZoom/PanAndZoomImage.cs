@@ -221,7 +221,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 // The hand cursor is armed only when part of the image is hidden, since panning is
                 // ignored at full view.
                 if (!_viewPort.IsFullPage)
-                    _cursorTimer.Change(200, -1);
+                    _cursorTimer.Change(200, Timeout.Infinite);
             }
             base.OnMouseDown(e);
         }
@@ -233,7 +233,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 if (e.Button == MouseButtons.Left || e.Button == MouseButtons.Right)
                 {
                     // A drag switches to the hand cursor at once instead of waiting for the timer.
-                    _cursorTimer.Change(0, -1);
+                    _cursorTimer.Change(0, Timeout.Infinite);
                     var travel = _viewPort.Pan(PercentagePoint(_lastStartLocation, e.Location, ClientSize));
                     // Moving the reference point each time stops pan amounts from building up
                     // across move events; an axis whose travel truncated to no image pixel keeps
@@ -255,7 +255,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
             {
                 // Cancels a pending hand-cursor switch so it cannot fire after release and
                 // override the magnifier cursor.
-                _cursorTimer.Change(-1, -1);
+                _cursorTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 var ms = new MemoryStream(Resource.MagGlassCursor);
                 var cursor = new Cursor(ms);
                 // The cursor is built from the stream before it is closed.
@@ -461,14 +461,14 @@ namespace Torrador.Winforms.Controls.PanAndZoom
 
             internal void Zoom(int direction, PointF percentagePoint)
             {
-                Rectangle _inflated = InflateAroundPoint(percentagePoint, direction, _viewPort);
+                Rectangle inflated = InflateAroundPoint(percentagePoint, direction, _viewPort);
 
                 // A zoom step that would leave no width or height is dropped, which sets the
                 // deepest zoom.
-                if (_inflated.Width < 1 || _inflated.Height < 1)
+                if (inflated.Width < 1 || inflated.Height < 1)
                     return;
 
-                _viewPort = _inflated;
+                _viewPort = inflated;
                 AdjustToExtents();
             }
 
