@@ -25,11 +25,6 @@ namespace Torrador.Winforms.Controls.PanAndZoom
         /// </summary>
         private System.Threading.Timer _cursorTimer;
         /// <summary>
-        /// Kept as a plain delegate field so the same handler list can be raised from
-        /// NotifyViewPortChange.
-        /// </summary>
-        private EventHandler<ViewPortEventArgs> _viewPortHandler;
-        /// <summary>
         /// Last mouse position seen during a drag; each move pans only by the distance since this
         /// point, not since the press.
         /// </summary>
@@ -42,11 +37,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
 
         #endregion
 
-        public event EventHandler<ViewPortEventArgs> OnViewPortChanged
-        {
-            add { _viewPortHandler = (EventHandler<ViewPortEventArgs>)Delegate.Combine(_viewPortHandler, value); }
-            remove { _viewPortHandler = (EventHandler<ViewPortEventArgs>)Delegate.Remove(_viewPortHandler, value); }
-        }
+        public event EventHandler<ViewPortEventArgs> OnViewPortChanged;
 
         public PanAndZoomImage()
         {
@@ -321,8 +312,8 @@ namespace Torrador.Winforms.Controls.PanAndZoom
 
         private void NotifyViewPortChange()
         {
-            if (_viewPortHandler != null)
-                _viewPortHandler(this, new ViewPortEventArgs(_viewPort.Extents));
+            if (OnViewPortChanged != null)
+                OnViewPortChanged(this, new ViewPortEventArgs(_viewPort.Extents));
         }
 
         #endregion //Events

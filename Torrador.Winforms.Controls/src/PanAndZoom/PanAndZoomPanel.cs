@@ -58,16 +58,11 @@ namespace Torrador.Winforms.Controls.PanAndZoom
         #region Fields
 
         private PanAndZoomImage _panAndZoomImage;
-        private EventHandler<ViewPortEventArgs> _viewPortChanged;
         private Cursor _magGlassCursor;
 
         #endregion
 
-        public event EventHandler<ViewPortEventArgs> OnViewPortChanged
-        {
-            add { _viewPortChanged = (EventHandler<ViewPortEventArgs>)Delegate.Combine(_viewPortChanged, value); }
-            remove { _viewPortChanged = (EventHandler<ViewPortEventArgs>)Delegate.Remove(_viewPortChanged, value); }
-        }
+        public event EventHandler<ViewPortEventArgs> OnViewPortChanged;
 
         public PanAndZoomPanel()
         {
@@ -106,8 +101,8 @@ namespace Torrador.Winforms.Controls.PanAndZoom
         /// </summary>
         private void ViewChangedHandler(object source, ViewPortEventArgs e)
         {
-            if (_viewPortChanged != null)
-                _viewPortChanged(this, e);
+            if (OnViewPortChanged != null)
+                OnViewPortChanged(this, e);
         }
 
         #endregion
