@@ -30,8 +30,7 @@ namespace Torrador.Winforms.Controls.PanAndZoom
         /// </summary>
         private Point _lastStartLocation;
         /// <summary>
-        /// The magnifier cursor built on the last release, disposed when replaced or with this
-        /// control.
+        /// The magnifier cursor, built on the first release and disposed with this control.
         /// </summary>
         private Cursor _magGlassCursor;
 
@@ -247,15 +246,14 @@ namespace Torrador.Winforms.Controls.PanAndZoom
                 // Cancels a pending hand-cursor switch so it cannot fire after release and
                 // override the magnifier cursor.
                 _cursorTimer.Change(Timeout.Infinite, Timeout.Infinite);
-                var ms = new MemoryStream(Resource.MagGlassCursor);
-                var cursor = new Cursor(ms);
-                // The cursor is built from the stream before it is closed.
-                ms.Close();
-                Cursor = cursor;
-                // The one built on the previous release is no longer shown.
-                if (_magGlassCursor != null)
-                    _magGlassCursor.Dispose();
-                _magGlassCursor = cursor;
+                if (_magGlassCursor == null)
+                {
+                    var ms = new MemoryStream(Resource.MagGlassCursor);
+                    _magGlassCursor = new Cursor(ms);
+                    // The cursor is built from the stream before it is closed.
+                    ms.Close();
+                }
+                Cursor = _magGlassCursor;
 
                 // A release at the exact press point counts as a click: left zooms in, right zooms
                 // out. Any movement counts as a drag.
